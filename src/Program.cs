@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace MinoTia.EVS.CTSEdit
 {
-    /** The start: hosts the class of each contract under the base address of App.config until the process is stopped */
+    /** The start: hosts each contract until the process is stopped */
     public static class Program
     {
         public static void Main()
@@ -18,13 +18,13 @@ namespace MinoTia.EVS.CTSEdit
             Thread.Sleep(Timeout.Infinite);
         }
 
-        /** SOAP 1.1 with WS-Addressing August 2004, the fault action of the contracts, over HTTP */
+        /** SOAP 1.1 with WS-Addressing August 2004 (the contracts' fault action) over HTTP */
         public static Binding Binding()
         {
             return new CustomBinding(new TextMessageEncodingBindingElement(MessageVersion.Soap11WSAddressingAugust2004, Encoding.UTF8), new HttpTransportBindingElement());
         }
 
-        /** Opens one ServiceHost a contract, its endpoint at the base address followed by the endpoint name */
+        /** One ServiceHost a contract, at baseAddress (App.config) followed by the endpoint name */
         public static List<ServiceHost> Open()
         {
             var baseAddress = new Uri(ConfigurationManager.AppSettings["baseAddress"]);
