@@ -17,7 +17,7 @@ namespace MinoTia.EVS.CTSEdit
                     NotNull("association,attributes", description.association, description.attributes);
                     var association = description.association;
                     var detail = association.CodeSystemID + " " + association.RelationShipCode;
-                    if (!db.Has("select 1 from code_system where id = @p0", association.CodeSystemID)) throw Custom(AssociationCannotBeInserted, detail);
+                    if (!db.Has(CodeSystemSql, association.CodeSystemID)) throw Custom(AssociationCannotBeInserted, detail);
                     if (!db.Has("select 1 from code_system_attribute where code_system_id = @p0 and kind = 'relation' and value = @p1", association.CodeSystemID, association.RelationShipCode))
                         throw Custom(NoRelationForCodingSchemeHasBeenDefined, detail);
                     db.Exec(AssociationCannotBeInserted, detail,

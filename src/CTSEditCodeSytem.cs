@@ -20,11 +20,11 @@ namespace MinoTia.EVS.CTSEdit
                     if (isNew[i])
                     {
                         if (id == null || !Regex.IsMatch(id, @"^[0-9]+(\.[0-9]+)*\z")) throw Custom(CodingSchemeIDNotInACorrectFormat, id);
-                        if (db.Has("select 1 from code_system where id = @p0", id)) throw Custom(CodingSchemeAlreadyExists, id);
+                        if (db.Has(CodeSystemSql, id)) throw Custom(CodingSchemeAlreadyExists, id);
                         db.Exec(CodingSchemeCannotBeInserted, id, "insert into code_system values (@p0, @p1, @p2, @p3)",
                             id, codeSystem[i].codeSystem_version, codeSystem[i].fullName, codeSystem[i].codeSystemDescription);
                     }
-                    else if (!db.Has("select 1 from code_system where id = @p0", id)) throw Custom(InsertCodingSchemeAttributesFailed, id);
+                    else if (!db.Has(CodeSystemSql, id)) throw Custom(InsertCodingSchemeAttributesFailed, id);
                     // in the order of CodeSystemAttribute
                     var values = new[] { codeSystem[i].supportedLanguages, codeSystem[i].supportedMimeTypes, codeSystem[i].supportedProperties,
                         codeSystem[i].supportedRelationQualifiers, codeSystem[i].supportedRelations };

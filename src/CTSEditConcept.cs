@@ -20,7 +20,7 @@ namespace MinoTia.EVS.CTSEdit
                     var id = concept[i].concept_id;
                     if (isNew[i])
                     {
-                        if (!db.Has("select 1 from code_system where id = @p0", id.codeSystem_id)) throw Custom(ConceptCannotBeInserted, Name(id));
+                        if (!db.Has(CodeSystemSql, id.codeSystem_id)) throw Custom(ConceptCannotBeInserted, Name(id));
                         if (db.Has(ConceptSql, id.codeSystem_id, id.concept_code)) throw Custom(ConceptAlreadyExist, Name(id));
                         db.Exec(ConceptCannotBeInserted, Name(id), "insert into concept values (@p0, @p1, @p2)", id.codeSystem_id, id.concept_code, concept[i].conceptStatus_code);
                     }

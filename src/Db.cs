@@ -68,6 +68,8 @@ namespace MinoTia.EVS.CTSEdit
     /** Base of the classes that implement the contracts */
     public abstract class EditService
     {
+        protected const string CodeSystemSql = "select 1 from code_system where id = @p0";
+
         /** One transaction; an exception that is no fault becomes UnexpectedError */
         protected static void Call(Action<Db> work)
         {

@@ -170,7 +170,7 @@ namespace MinoTia.EVS.CTSEdit
             Pairs(Unexpected("codes and isHeadCode differ in length"), codes, isHeadCode);
             for (int i = 0; i < codes.Count; i++)
             {
-                if (!db.Has("select 1 from code_system where id = @p0", codes[i].codeSystem_id)) throw Custom(InvalidCodeSystem_ID, codes[i].codeSystem_id);
+                if (!db.Has(CodeSystemSql, codes[i].codeSystem_id)) throw Custom(InvalidCodeSystem_ID, codes[i].codeSystem_id);
                 db.Exec(InvalidConceptCode, codes[i].codeSystem_id + " " + codes[i].concept_code, "insert into value_set_code values (@p0, @p1, @p2, @p3)",
                     valueSet.valueSet_id, codes[i].codeSystem_id, codes[i].concept_code, isHeadCode[i]);
             }
