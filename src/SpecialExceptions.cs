@@ -151,13 +151,13 @@ namespace MinoTia.EVS.CTSEdit
         }
         
         /// <summary>
-        /// Message yields the parameter name unless both fields are empty or null, in which case it
+        /// Message yields the stored message unless both fields are empty or null, in which case it
         /// yields an empty string. Its setter replaces _message and clears the name.
         /// DataContractSerializer applies members in alphabetical order, so ParameterName is set
         /// after Message and keeps its value.
         /// </summary>
         [DataMember]
-        public string Message { get { if ((_message + _parameterName )!="") return _parameterName ; return ""; } set { _message = value; _parameterName = ""; } }
+        public string Message { get { if ((_message + _parameterName )!="") return _message ; return ""; } set { _message = value; _parameterName = ""; } }
         /// <summary>
         /// A null value, or a value equal to the current name, leaves the field unchanged.
         /// </summary>

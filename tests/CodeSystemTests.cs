@@ -27,7 +27,9 @@ public class CodeSystemTests : DbTest
         Fails(InsertCodingSchemeAttributesFailed, () => service.InsertCodeSystemOrAttribute(L(System("9")), L(false)));
         Fails(DuplicateCodingSchemeAttribute, () => service.InsertCodeSystemOrAttribute(L(System(CS)), L(false)));
         Throws<UnexpectedCorrespondenceBetweenValue>(() => service.InsertCodeSystemOrAttribute(L(System("7")), L(true, true)));
-        Assert.Equal("isNew", Throws<NullMethodeParameterOrNoValueStored>(() => service.InsertCodeSystemOrAttribute(L(System("7")), null)).ParameterName);
+        var missing = Throws<NullMethodeParameterOrNoValueStored>(() => service.InsertCodeSystemOrAttribute(L(System("7")), null));
+        Assert.Equal("isNew", missing.ParameterName);
+        Assert.Equal("Parameter is null", missing.Message);
         Assert.Equal(1, Count("code_system"));
     }
 
